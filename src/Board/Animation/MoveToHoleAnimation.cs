@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using BelreZa.Board.Target;
 
 namespace BelreZa.Board.Animation {
 

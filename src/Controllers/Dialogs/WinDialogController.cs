@@ -1,0 +1,21 @@
+using UnityEngine;
+
+namespace BelreZa.Controllers.Dialogs
+{
+    /// <summary>
+    /// The win dialog shows as many of its stars as the level earned.
+    /// </summary>
+    public class WinDialogController : MonoBehaviour
+    {
+        public GameObject[] stars;
+
+        public void SetStarsCount(int starsCount)
+        {
+            for (int i = 0; i < stars.Length; i++)
+            {
+                stars[i].SetActive(i < starsCount);
+            }
+        }
+    }
+
+}
