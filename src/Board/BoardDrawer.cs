@@ -42,6 +42,9 @@ namespace BelreZa.Board{
 			cellWorldSize = new Vector2(cell.renderer.bounds.size.x,cell.renderer.bounds.size.y);
 			
 			Destroy(cell);
+
+			// A board without a BorderDrawer draws no borders.
+			borderDrawer = GetComponent<BorderDrawer>();
 		}
 		
 		// Use this for initialization

@@ -512,6 +512,7 @@ namespace BelreZa.Controllers
             // With no tips left the store opens and no tip is spent.
             if (Soomla.Store.StoreInventory.GetItemBalance("tips_currency") == 0)
             {
+                analyticsController.LogClickStore();
                 storeController.ShowStore();
                 return;
             }

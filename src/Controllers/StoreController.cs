@@ -45,6 +45,8 @@ namespace BelreZa.Controllers {
 			tipsController = GameObject.FindGameObjectWithTag(Tags.TIPS_CONTROLLER_TAG).GetComponent<TipsController>();
 			analyticsController = GameObject.FindGameObjectWithTag(Tags.GOOGLE_ANALYTICS_TAG).GetComponent<AnalyticsController>();
 
+			SoomlaStore.Initialize(new CatsAndSweetsAssets());
+
 			// setting initial tips
 			if (!GameState.GetInstance().IsInitialTipsReceived()) {
 				// The three free tips are granted once. The flag is saved straight away so that a

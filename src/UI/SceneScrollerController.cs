@@ -40,7 +40,44 @@ namespace BelreZa.UI
 
         public void ScrollToMainMenu()
         {
-          
+            // The way back: the level picker leaves first, then the menu moves in and the
+            // background fades out.
+            selectLevel.transform.position = new Vector3(
+                selectLevel.transform.position.x,
+                selectLevelStatePositions.x,
+                selectLevel.transform.position.z
+             );
+
+            mainMenu.transform.position = new Vector3(
+                mainMenu.transform.position.x,
+                mainMenuStatePositions.y,
+                mainMenu.transform.position.z
+             );
+
+            Tween.MoveTo(
+                selectLevel.transform,
+                new Vector3(
+                    selectLevel.transform.position.x,
+                    selectLevelStatePositions.y,
+                    selectLevel.transform.position.z
+                ),
+                true
+            ).SetDuration(scrollTime).Play();
+
+            Tween.MoveTo(
+                mainMenu.transform,
+                new Vector3(
+                    mainMenu.transform.position.x,
+                    mainMenuStatePositions.x,
+                    mainMenu.transform.position.z),
+                true
+            ).SetDelay(scrollTime).SetDuration(scrollTime).Play();
+
+            Tween.Alpha(backgroundSpriteRenderer)
+                .SetStartValue(1)
+                .SetEndValue(0)
+                .SetDuration(scrollTime)
+                .Play();
         }
 
         public void ScrollToSelectLevel()

@@ -1,13 +1,16 @@
+using BelreZa.Effect;
 using UnityEngine;
 
 namespace BelreZa.Controllers.Dialogs
 {
     /// <summary>
-    /// The win dialog shows as many of its stars as the level earned.
+    /// The win dialog shows as many of its stars as the level earned, with the win effect.
     /// </summary>
     public class WinDialogController : MonoBehaviour
     {
         public GameObject[] stars;
+
+        public EffectsController effectsController;
 
         public void SetStarsCount(int starsCount)
         {
@@ -15,6 +18,8 @@ namespace BelreZa.Controllers.Dialogs
             {
                 stars[i].SetActive(i < starsCount);
             }
+
+            effectsController.ShowWinEffect();
         }
     }
 

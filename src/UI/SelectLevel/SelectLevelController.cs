@@ -335,6 +335,9 @@ namespace BelreZa.UI.SelectLevel
 
         public void OnMainMenu(dfControl control, dfMouseEventArgs args)
         {
+            SoundController.Instance.PlayClick();
+            HideSelectLevel();
+            mainMenuController.ShowMainMenuElements(true);
         }
 
         public void OnSelectLevel(SelectLevelItem selectLevelItem)
@@ -393,7 +396,9 @@ namespace BelreZa.UI.SelectLevel
 
         public void HideSelectLevel()
         {
-
+            // Disabled so that it takes no taps while hidden; Play enables it again.
+            HideSelectLevelElements();
+            enabled = false;
         }
     }
 }
