@@ -181,7 +181,6 @@ namespace BelreZa.Example
         private static void Touch(TouchPhase phase, Vector2 position)
         {
             Touch touch = new Touch();
-            touch.fingerId = 0;
             touch.phase = phase;
             touch.position = position;
             EngineHost.SetTouches(touch);

@@ -48,7 +48,6 @@ namespace BelreZa.Example
             cameraObject.tag = "MainCamera";
             cameraObject.transform.position = new Vector3(0, 0, -10);
             Camera camera = cameraObject.AddComponent<Camera>();
-            camera.orthographic = true;
             camera.orthographicSize = 5;
 
             // Kept across reloads by DontDestroyOnLoad: made only when the scene is first loaded, so one

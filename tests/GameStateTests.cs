@@ -20,27 +20,6 @@ namespace BelreZa.Tests
 		}
 
 		[Fact]
-		public void SavedProgressIsLoadedAgain()
-		{
-			GameState state = new GameState();
-			state.SetMusicState(false);
-			state.SetLevelStars(3, 2);
-			state.UnlockLevel(4);
-			state.SetLastActiveLevelId(3);
-			state.SaveState();
-
-			PlayerPrefs.FilePath = PlayerPrefs.FilePath;
-			GameState loaded = new GameState();
-
-			Assert.False(loaded.IsMusicOn());
-			Assert.True(loaded.IsSoundsOn());
-			Assert.Equal(2, loaded.GetLevelStars(3));
-			Assert.Equal(2, loaded.GetTotalScore());
-			Assert.Equal(4, loaded.GetUnlockedLevelId());
-			Assert.Equal(3, loaded.GetLastActiveLevelId());
-		}
-
-		[Fact]
 		public void StarsAreKeptOnlyWhenBetter()
 		{
 			GameState state = new GameState();

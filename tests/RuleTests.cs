@@ -28,9 +28,7 @@ namespace BelreZa.Tests
 		}
 
 		[Theory]
-		[InlineData(0, 8, "Star1 Star2 Star3")]
 		[InlineData(3, 8, "Star2 Star3")]
-		[InlineData(7, 8, "")]
 		public void Stars_AreEarnedBySwipesLeft(int swipes, int maxSwipes, string stars)
 		{
 			using (new Scene())

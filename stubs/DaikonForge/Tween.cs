@@ -13,10 +13,10 @@ public static class Tween
     }
 
     // From start to the current position; jumps to start when played.
-    public static Tween<Vector3> MoveFrom(Transform transform, Vector3 start, bool useLocalPosition = false)
+    public static Tween<Vector3> MoveFrom(Transform transform, Vector3 start)
     {
-        var tween = TweenFactory.Position(transform, useLocalPosition);
-        tween.SetEndValue(useLocalPosition ? transform.localPosition : transform.position).SetStartValue(start);
+        var tween = TweenFactory.Position(transform, false);
+        tween.SetEndValue(transform.position).SetStartValue(start);
         tween.jumpToStartOnPlay = true;
         return tween;
     }
@@ -34,11 +34,11 @@ public static class Tween
 
 namespace DaikonForge.Tween
 {
-    public enum TweenGroupMode { Sequential, Concurrent }
+    public enum TweenGroupMode { Sequential }
 
     public enum TweenLoopType { None, Loop }
 
-    public enum EasingType { Linear, QuadEaseIn, QuadEaseOut, BackEaseIn, BackEaseOut }
+    public enum EasingType { BackEaseOut }
 
     // Maps the elapsed fraction (0..1) to the eased fraction.
     public delegate float EasingFunction(float t);
@@ -49,9 +49,6 @@ namespace DaikonForge.Tween
         {
             switch (type)
             {
-                case EasingType.QuadEaseIn: return Easing.Quadratic.EaseIn;
-                case EasingType.QuadEaseOut: return Easing.Quadratic.EaseOut;
-                case EasingType.BackEaseIn: return Easing.Back.EaseIn;
                 case EasingType.BackEaseOut: return Easing.Back.EaseOut;
                 default: return Easing.Linear.Ease;
             }
@@ -147,15 +144,14 @@ namespace DaikonForge.Tween
         }
     }
 
+    // Sequential (the only mode): the first runs now, each next one starts on the frame after the one before ends.
     public class TweenGroup : TweenBase
     {
         private readonly List<TweenBase> tweens = new List<TweenBase>();
-        private readonly List<TweenBase> running = new List<TweenBase>();
-        private TweenGroupMode mode;
         private TweenLoopType loopType;
         private int loopCount, loopsDone, current;
 
-        public TweenGroup SetMode(TweenGroupMode value) { mode = value; return this; }
+        public TweenGroup SetMode(TweenGroupMode value) { return this; }
         public TweenGroup AppendTween(TweenBase tween) { tweens.Add(tween); return this; }
         public TweenGroup SetLoopType(TweenLoopType value) { loopType = value; return this; }
         public TweenGroup SetLoopCount(int value) { loopCount = value; return this; }
@@ -166,28 +162,18 @@ namespace DaikonForge.Tween
             StartLoop();
         }
 
-        // Sequential: the first runs now, each next one starts on the frame after the one before ends.
         private void StartLoop()
         {
             current = 0;
-            running.Clear();
-            foreach (TweenBase tween in tweens)
-            {
-                tween.Restart();
-                running.Add(tween);
-                if (mode == TweenGroupMode.Sequential) break;
-            }
+            if (tweens.Count > 0) tweens[0].Restart();
         }
 
         internal override bool Advance(float dt)
         {
-            foreach (TweenBase tween in running.ToArray())
-                if (tween.Advance(dt)) running.Remove(tween);
-            if (running.Count > 0) return false;
-            if (mode == TweenGroupMode.Sequential && ++current < tweens.Count)
+            if (current < tweens.Count && !tweens[current].Advance(dt)) return false;
+            if (++current < tweens.Count)
             {
                 tweens[current].Restart();
-                running.Add(tweens[current]);
                 return false;
             }
             if (loopType == TweenLoopType.Loop && ++loopsDone < loopCount)
@@ -273,18 +259,10 @@ namespace DaikonForge.Tween.Easing
         public static float Ease(float t) { return t; }
     }
 
-    public static class Quadratic
-    {
-        public static float EaseIn(float t) { return t * t; }
-        public static float EaseOut(float t) { return t * (2f - t); }
-    }
-
-    // Overshoots a little past the end (or before the start) and settles.
+    // Overshoots a little past the end and settles.
     public static class Back
     {
         private const float S = 1.70158f;
-
-        public static float EaseIn(float t) { return t * t * ((S + 1f) * t - S); }
 
         public static float EaseOut(float t)
         {

@@ -5,12 +5,6 @@ using UnityEngine;
 
 public class dfMouseEventArgs
 {
-    public dfControl Source;
-
-    public dfMouseEventArgs(dfControl source)
-    {
-        Source = source;
-    }
 }
 
 public class dfControl : MonoBehaviour
@@ -36,13 +30,12 @@ public class dfControl : MonoBehaviour
     public float Width
     {
         get { return size.x; }
-        set { Size = new Vector2(value, size.y); }
     }
 
     // The host's click.
     public void DoClick()
     {
-        if (Click != null) Click(this, new dfMouseEventArgs(this));
+        if (Click != null) Click(this, new dfMouseEventArgs());
     }
 }
 
@@ -103,7 +96,6 @@ public class dfAtlas
 public class dfFont
 {
     public float CharWidth = 10f;
-    public float LineHeight = 20f;
 
     public dfFontRenderer ObtainRenderer()
     {
@@ -120,9 +112,10 @@ public class dfFontRenderer
         this.font = font;
     }
 
+    // Only the width is measured.
     public Vector2 MeasureString(string text)
     {
-        return new Vector2(text.Length * font.CharWidth, font.LineHeight);
+        return new Vector2(text.Length * font.CharWidth, 0f);
     }
 }
 

@@ -16,12 +16,10 @@ namespace Soomla.Store
 
     public abstract class VirtualItem
     {
-        public string Name, Description, ItemId;
+        public string ItemId;
 
         protected VirtualItem(string name, string description, string itemId)
         {
-            Name = name;
-            Description = description;
             ItemId = itemId;
         }
     }
@@ -31,12 +29,10 @@ namespace Soomla.Store
     public class PurchaseWithMarket : PurchaseType
     {
         public string ProductId;
-        public double Price; // the default price shown before the market reports its own
 
         public PurchaseWithMarket(string productId, double price)
         {
             ProductId = productId;
-            Price = price;
         }
     }
 

@@ -9,15 +9,13 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        OSXWebPlayer = 3,
-        WindowsWebPlayer = 5,
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
-        Android = 11
+        OSXWebPlayer,
+        WindowsWebPlayer,
+        WindowsEditor,
+        Android
     }
 
-    public enum SystemLanguage { English = 10, Russian = 30 }
+    public enum SystemLanguage { English, Russian }
 
     public static class Application
     {

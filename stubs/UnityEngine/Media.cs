@@ -3,30 +3,23 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    // Keeps its parameters and the last state played; it has no clips, so it sends no events.
+    // Keeps its parameters; it has no clips, so it plays nothing and sends no events.
     public class Animator : Behaviour
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         readonly Dictionary<string, int> ints = new Dictionary<string, int>();
-
-        public string stateName { get; private set; }
 
         public void SetBool(string name, bool value) { bools[name] = value; }
         public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
         public void SetInteger(string name, int value) { ints[name] = value; }
         public int GetInteger(string name) { return ints.TryGetValue(name, out int v) ? v : 0; }
 
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
-        {
-            this.stateName = stateName;
-        }
+        public void Play(string stateName, int layer, float normalizedTime) { }
     }
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-
-        public void Play() { isPlaying = true; }
+        public void Play() { }
     }
 
     public class ParticleSystemRenderer : Renderer
@@ -36,10 +29,8 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public bool mute { get; set; }
-        public AudioClip clip { get; set; }
-        public bool isPlaying { get; private set; }
 
-        public void Play() { isPlaying = true; }
+        public void Play() { }
         public void PlayOneShot(AudioClip clip) { }
     }
 

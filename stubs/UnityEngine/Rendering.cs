@@ -57,7 +57,6 @@ namespace UnityEngine
     // An orthographic camera centred on its transform; screen (0,0) is the bottom left corner.
     public class Camera : Behaviour
     {
-        public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 5;
         public float aspect { get { return (float)Screen.width / Screen.height; } }
 
