@@ -63,8 +63,9 @@ namespace BelreZa{
 		
 		public void AddAchievement(string newAchievement, float progress){
 			
-			// The platform report result is ignored; local progress is stored regardless.
-			Social.ReportProgress (newAchievement, progress, delegate(bool success) {});
+			// The platform takes a percentage. Its report result is ignored; local progress is
+			// stored regardless.
+			Social.ReportProgress (newAchievement, progress * 100, delegate(bool success) {});
 			
 			Dictionary<string,int> achievements = GetAchievements();
 			

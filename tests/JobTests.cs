@@ -178,7 +178,7 @@ namespace BelreZa.Tests
 		public void Job09_Win_SavesStarsScoreUnlockAndAchievementAndShowsTheDialog()
 		{
 			string folder = App.NewFolder();
-			string[] screens = App.Run(folder, WinLevel1);
+			string[] screens = App.Run(folder, [ .. WinLevel1, "click HomeButton", "click AchievementsButton" ]);
 
 			Assert.Contains("ShowEffect", screens[5]);
 			Assert.Contains("GA event: Level info / Click Action / Level. Win level = 1 / 1", screens[5]);
@@ -189,6 +189,8 @@ namespace BelreZa.Tests
 			Assert.Equal(3, saved.GetTotalScore());
 			Assert.Equal(2, saved.GetUnlockedLevelId());
 			Assert.Equal(100, saved.GetAchievements()[Consts.ACHIEVEMENT_SUPER]);
+			// One of 400 targets: the win reports 0.25 percent, while the stored whole percent is 0.
+			Assert.Contains("Play Games achievement achievement_breadwinner: 0.25\n", screens[7]);
 		}
 
 		[Fact]
@@ -377,11 +379,11 @@ namespace BelreZa.Tests
 
 			Assert.Contains("GA event: Main Menu / Click Action / Main Menu.Achievements / 1", screens[1]);
 			Assert.Contains("Play Games: signed in", screens[1]);
-			Assert.Contains("Play Games achievement achievement_super: 1\n", screens[1]);
-			Assert.Contains("Play Games achievement achievement_diligent: 0.25\n", screens[1]);
+			Assert.Contains("Play Games achievement achievement_super: 100\n", screens[1]);
+			Assert.Contains("Play Games achievement achievement_diligent: 25\n", screens[1]);
 			Assert.DoesNotContain("LoadingPanel", screens[1]);
 			Assert.DoesNotContain("signed in", screens[2]);
-			Assert.Contains("Play Games achievement achievement_super: 1\n", screens[2]);
+			Assert.Contains("Play Games achievement achievement_super: 100\n", screens[2]);
 		}
 
 		[Fact]

@@ -176,9 +176,9 @@ namespace BelreZa.Controllers
             Dictionary<string, int> achievements = GameState.GetInstance().GetAchievements();
             foreach (string id in achievements.Keys)
             {
-                // The stored value is divided by 100 before reporting, e.g. 50 is sent as 0.5. The
-                // report result is ignored.
-                Social.ReportProgress(id, achievements[id] / 100.0f, (bool b) =>
+                // The stored value is already the percentage the platform takes, e.g. 50 is sent as
+                // 50. The report result is ignored.
+                Social.ReportProgress(id, achievements[id], (bool b) =>
                 {
                 });
             }
