@@ -44,12 +44,12 @@ namespace BelreZa.Tests
 		}
 
 		[Fact]
-		public void Drag_SnapsToTheNearestPageAndTheDotFollows()
+		public void Drag_FromATile_SnapsToTheNearestPageAndTheDotFollows()
 		{
 			using (Scene scene = new Scene())
 			{
 				scene.Tap("Play");
-				Vector2 finger = new Vector2(360, 640);
+				Vector2 finger = Camera.main.WorldToScreenPoint(GameObject.Find("Level_1").transform.position);
 				scene.Touch(TouchPhase.Began, finger);
 				for (int i = 0; i < 10; i++)
 				{
@@ -61,6 +61,7 @@ namespace BelreZa.Tests
 
 				Assert.Equal(-6.125f, Scene.Control<Transform>("SelectLevelController").localPosition.x, 3);
 				Assert.Contains("- o - - - - - - -", scene.Screen);
+				Assert.DoesNotContain("Game Screen", scene.Log);
 			}
 		}
 

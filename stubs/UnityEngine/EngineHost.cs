@@ -110,9 +110,11 @@ namespace UnityEngine
             Input.mousePosition = screenPosition;
         }
 
+        // As Unity's default mouse simulation, the first finger that goes down also presses the left button there.
         public static void SetTouches(params Touch[] touches)
         {
             Input.touchArray = touches;
+            if (touches.Length > 0 && touches[0].phase == TouchPhase.Began) MouseDown(touches[0].position);
         }
 
         public static void SetPlatform(RuntimePlatform value)

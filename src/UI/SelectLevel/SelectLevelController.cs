@@ -195,9 +195,9 @@ namespace BelreZa.UI.SelectLevel
         {
             if (animated) return;
 
-            // A mouse press selects at once and returns, so in the same frame touches are not
-            // read.
-            if (Input.GetMouseButtonDown(0))
+            // A mouse press selects at once and returns. A touch also counts as a mouse press, so
+            // the press is taken only with no finger down and touches are read below.
+            if (Input.touchCount == 0 && Input.GetMouseButtonDown(0))
             {
                 Vector3 touchPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
