@@ -58,6 +58,8 @@ namespace BelreZa.Controllers
 
         private float replayClickDelay;
 
+        private Coroutine winDialogRoutine;
+
         void Awake()
         {
             board = GameObject.FindGameObjectWithTag(Tags.BOARD_TAG).GetComponent<BoardDrawer>();
@@ -125,6 +127,10 @@ namespace BelreZa.Controllers
                 GameState.GetInstance().SetTipsTutorialShowed(true);
                 uiTipsTutorialDialog.SetActive(true);
             }
+
+            // A win dialog still waiting from the last play is dropped with it.
+            if (winDialogRoutine != null)
+                StopCoroutine(winDialogRoutine);
 
             GameState.GetInstance().SetLastActiveLevelId(levelId);
             GameState.GetInstance().SaveState();
@@ -282,9 +288,9 @@ namespace BelreZa.Controllers
                 }
 
                 uiWinDialog.GetComponent<WinDialogController>().SetStarsCount(starsCount);
-                // The win dialog appears after one second. The coroutine clears isGameActive at
-                // once, so no swipe is taken during that second.
-                StartCoroutine(ShowDialog(uiWinDialog, 1));
+                // The win dialog appears after one second, unless the level starts again first. The
+                // coroutine clears isGameActive at once, so no swipe is taken during that second.
+                winDialogRoutine = StartCoroutine(ShowDialog(uiWinDialog, 1));
 
                 GameState.GetInstance().SetLevelStars(level.id, starsCount);
                 int nextLevelId = level.id + 1;

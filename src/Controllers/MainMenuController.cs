@@ -90,7 +90,7 @@ namespace BelreZa.Controllers
 
         void CheckBackButton()
         {
-            if (Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape))
+            if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape))
             {
 
                 SoundController.Instance.PlayClick();

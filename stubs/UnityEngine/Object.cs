@@ -93,8 +93,15 @@ namespace UnityEngine
         // Runs the iterator to its first yield now; the rest runs on the engine's frames.
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            EngineHost.Step(new EngineHost.Routine { owner = this, it = routine });
-            return new Coroutine();
+            EngineHost.Routine r = new EngineHost.Routine { owner = this, it = routine };
+            EngineHost.Step(r);
+            return new Coroutine { routine = r };
+        }
+
+        // The coroutine runs no further.
+        public void StopCoroutine(Coroutine routine)
+        {
+            EngineHost.routines.Remove(routine.routine);
         }
 
         // Calls the method (any visibility, no parameters) once the delay has run out.
@@ -106,6 +113,7 @@ namespace UnityEngine
 
     public sealed class Coroutine
     {
+        internal EngineHost.Routine routine;
     }
 
     public sealed class WaitForSeconds

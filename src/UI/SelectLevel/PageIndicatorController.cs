@@ -57,7 +57,9 @@ namespace BelreZa.UI.SelectLevel
             float totalWidth = (indicatorItemSize.x + padding) * (pageCount - 1);
 
             float startX = -totalWidth / 2;
-            // Only the list is cleared: dot objects from an earlier call stay as children.
+            // Dot objects from an earlier call are destroyed before the new row is made.
+            foreach (SpriteRenderer indicator in indicators)
+                Destroy(indicator.gameObject);
             indicators.Clear();
             for (int i = 0; i < pageCount; i++)
             {
