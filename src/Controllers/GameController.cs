@@ -294,11 +294,11 @@ namespace BelreZa.Controllers
 
                 GameState.GetInstance().SetLevelStars(level.id, starsCount);
                 int nextLevelId = level.id + 1;
-                // The Specialist achievement is added only when UnlockLevel returns true for level
-                // 100.
+                // The Specialist achievement is added only when UnlockLevel returns true for the
+                // last level.
                 if (nextLevelId <= Consts.MAX_LEVEL_ID && GameState.GetInstance().UnlockLevel(nextLevelId))
                 {
-                    if (nextLevelId == 100)
+                    if (nextLevelId == Consts.MAX_LEVEL_ID)
                     {
                         GameState.GetInstance().AddAchievement(Consts.ACHIEVEMENT_SPECIALIST, 1f);
                     }
