@@ -103,9 +103,7 @@ namespace BelreZa{
 		
 		public int GetUnlockedLevelId(){
 			if(gameState.ContainsKey(UNLOCKED_LEVEL_ID)){
-				string val = gameState[UNLOCKED_LEVEL_ID];
-				
-				return Int32.Parse(val);
+				return Int32.Parse(gameState[UNLOCKED_LEVEL_ID]);
 			}else{
 				return 1;
 			}
